@@ -44,7 +44,7 @@ internal partial class Module1
 	internal static Progress perAppDomainProgress;
 
 	[FixedAddressValueType]
-	internal static unsafe delegate*<void>* __onexitend_app_domain;
+	internal static unsafe void** __onexitend_app_domain;
 
 	[FixedAddressValueType]
 	internal static unsafe void* globalsHandle;
@@ -53,7 +53,7 @@ internal partial class Module1
 	internal static int globalsRefCount;
 
 	/// <summary>
-	/// Capacity is counted in 4-byte entries, not bytes.
+	/// Capacity is counted in pointer-sized entries, not bytes.
 	/// </summary>
 	[FixedAddressValueType]
 	internal static uint __exit_list_size_app_domain;
@@ -62,7 +62,7 @@ internal partial class Module1
 	/// Stored encoded with EncodePointer and must be decoded before use, as must the end pointer.
 	/// </summary>
 	[FixedAddressValueType]
-	internal static unsafe delegate*<void>* __onexitbegin_app_domain;
+	internal static unsafe void** __onexitbegin_app_domain;
 
 	[DllImport("KERNEL32.dll", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Auto, EntryPoint = "DecodePointer", ExactSpelling = false, PreserveSig = true, SetLastError = false)]
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
@@ -81,22 +81,27 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern void _invalid_parameter_noinfo_noreturn();
 
+	[DllImport("openjp2.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void opj_set_default_decoder_parameters(opj_dparameters* p0);
 
+	[DllImport("openjp2.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void** opj_create_decompress(CODEC_FORMAT p0);
 
+	[DllImport("openjp2.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe int opj_end_compress(void** p0, void** p1);
 
+	[DllImport("openjp2.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe long opj_stream_tell(opj_stream_private* p0);
 
+	[DllImport("openjp2.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void opj_free(void* p0);
@@ -106,30 +111,37 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal static extern unsafe void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
 
+	[DllImport("openjp2.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void opj_stream_destroy(void** p0);
 
+	[DllImport("openjp2.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal static extern unsafe opj_image* opj_image_create(uint p0, opj_image_comptparm* p1, COLOR_SPACE p2);
 
+	[DllImport("openjp2.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal static extern unsafe int opj_setup_encoder(void** p0, opj_cparameters* p1, opj_image* p2);
 
+	[DllImport("openjp2.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe int opj_decode(void** p0, void** p1, opj_image* p2);
 
+	[DllImport("openjp2.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal static extern unsafe void** opj_stream_create(uint p0, int p1);
 
+	[DllImport("openjp2.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal static extern unsafe int opj_setup_decoder(void** p0, opj_dparameters* p1);
 
+	[DllImport("openjp2.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe int opj_encode(void** p0, void** p1);
@@ -143,10 +155,12 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal static extern unsafe void delete(void* p0, uint p1);
 
+	[DllImport("openjp2.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void opj_image_destroy(opj_image* p0);
 
+	[DllImport("openjp2.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe int opj_read_header(void** p0, void** p1, opj_image** p2);
@@ -156,10 +170,12 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal static extern unsafe void __std_exception_copy(__std_exception_data* p0, __std_exception_data* p1);
 
+	[DllImport("openjp2.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe void opj_stream_set_user_data_length(void** p0, ulong p1);
 
+	[DllImport("openjp2.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe int opj_end_decompress(void** p0, void** p1);
@@ -174,6 +190,7 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal static extern unsafe void __ExceptionPtrCopy(void* p0, void* p1);
 
+	[DllImport("VCRUNTIME140.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe void* @new(uint p0);
@@ -183,14 +200,17 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe _iobuf* __acrt_iob_func(uint p0);
 
+	[DllImport("openjp2.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe void* opj_calloc(uint p0, uint p1);
 
+	[DllImport("openjp2.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void opj_destroy_codec(void** p0);
 
+	[DllImport("openjp2.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe int opj_start_compress(void** p0, opj_image* p1, void** p2);
@@ -200,6 +220,7 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void* memmove(void* p0, void* p1, uint p2);
 
+	[DllImport("openjp2.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void** opj_create_compress(CODEC_FORMAT p0);
@@ -217,226 +238,282 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void __std_exception_destroy(__std_exception_data* p0);
 
+	[DllImport("charls.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe charls.ApiResult JpegLsDecode(void* p0, uint p1, void* p2, uint p3, JlsParameters* p4, sbyte* p5);
 
+	[DllImport("charls.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-	internal static extern unsafe charls.ApiResult JpegLsEncode(void* p0, uint p1, uint* p2, void* p3, uint p4, JlsParameters* p5, sbyte* p6);
+	internal static extern unsafe charls.ApiResult JpegLsEncode(void* p0, uint p1, nuint* p2, void* p3, uint p4, JlsParameters* p5, sbyte* p6);
 
+	[DllImport("ijg12.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal static extern unsafe int jpeg12_resync_to_restart(jpeg_decompress_struct* p0, int p1);
 
+	[DllImport("ijg12.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe jpeg_error_mgr* jpeg12_std_error(jpeg_error_mgr* p0);
 
+	[DllImport("ijg12.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal static extern unsafe int jpeg12_read_header(jpeg_decompress_struct* p0, int p1);
 
+	[DllImport("ijg12.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void jpeg12_simple_lossless(jpeg_compress_struct* p0, int p1, int p2);
 
+	[DllImport("ijg12.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void jpeg12_set_defaults(jpeg_compress_struct* p0);
 
+	[DllImport("ijg12.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void jpeg12_start_compress(jpeg_compress_struct* p0, int p1);
 
+	[DllImport("ijg12.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal static extern unsafe void jpeg12_CreateDecompress(jpeg_decompress_struct* p0, int p1, uint p2);
 
+	[DllImport("ijg12.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal static extern unsafe void jpeg12_destroy_compress(jpeg_compress_struct* p0);
 
+	[DllImport("ijg12.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe int jpeg12_start_decompress(jpeg_decompress_struct* p0);
 
+	[DllImport("ijg12.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal static extern unsafe void jpeg12_finish_compress(jpeg_compress_struct* p0);
 
+	[DllImport("ijg12.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void jpeg12_set_quality(jpeg_compress_struct* p0, int p1, int p2);
 
+	[DllImport("ijg12.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void jpeg12_CreateCompress(jpeg_compress_struct* p0, int p1, uint p2);
 
+	[DllImport("ijg12.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void jpeg12_calc_output_dimensions(jpeg_decompress_struct* p0);
 
+	[DllImport("ijg12.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void jpeg12_set_colorspace(jpeg_compress_struct* p0, J_COLOR_SPACE p1);
 
+	[DllImport("ijg12.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal static extern unsafe void jpeg12_simple_progression(jpeg_compress_struct* p0);
 
+	[DllImport("ijg12.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe uint jpeg12_read_scanlines(jpeg_decompress_struct* p0, short** p1, uint p2);
 
+	[DllImport("ijg12.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal static extern unsafe uint jpeg12_write_scanlines(jpeg_compress_struct* p0, short** p1, uint p2);
 
+	[DllImport("ijg12.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal static extern unsafe void jpeg12_destroy_decompress(jpeg_decompress_struct* p0);
 
+	[DllImport("ijg16.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void jpeg16_calc_output_dimensions(jpeg_decompress_struct* p0);
 
+	[DllImport("ijg16.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe int jpeg16_start_decompress(jpeg_decompress_struct* p0);
 
+	[DllImport("ijg16.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void jpeg16_simple_progression(jpeg_compress_struct* p0);
 
+	[DllImport("ijg16.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe uint jpeg16_write_scanlines(jpeg_compress_struct* p0, ushort** p1, uint p2);
 
+	[DllImport("ijg16.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe void jpeg16_set_defaults(jpeg_compress_struct* p0);
 
+	[DllImport("ijg16.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void jpeg16_destroy_decompress(jpeg_decompress_struct* p0);
 
+	[DllImport("ijg16.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe uint jpeg16_read_scanlines(jpeg_decompress_struct* p0, ushort** p1, uint p2);
 
+	[DllImport("ijg16.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void jpeg16_start_compress(jpeg_compress_struct* p0, int p1);
 
+	[DllImport("ijg16.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void jpeg16_finish_compress(jpeg_compress_struct* p0);
 
+	[DllImport("ijg16.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void jpeg16_set_quality(jpeg_compress_struct* p0, int p1, int p2);
 
+	[DllImport("ijg16.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void jpeg16_set_colorspace(jpeg_compress_struct* p0, J_COLOR_SPACE p1);
 
+	[DllImport("ijg16.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal static extern unsafe void jpeg16_destroy_compress(jpeg_compress_struct* p0);
 
+	[DllImport("ijg16.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe jpeg_error_mgr* jpeg16_std_error(jpeg_error_mgr* p0);
 
+	[DllImport("ijg16.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void jpeg16_CreateDecompress(jpeg_decompress_struct* p0, int p1, uint p2);
 
+	[DllImport("ijg16.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal static extern unsafe int jpeg16_read_header(jpeg_decompress_struct* p0, int p1);
 
+	[DllImport("ijg16.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal static extern unsafe void jpeg16_simple_lossless(jpeg_compress_struct* p0, int p1, int p2);
 
+	[DllImport("ijg16.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	internal static extern unsafe void jpeg16_CreateCompress(jpeg_compress_struct* p0, int p1, uint p2);
 
+	[DllImport("ijg16.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal static extern unsafe int jpeg16_resync_to_restart(jpeg_decompress_struct* p0, int p1);
 
+	[DllImport("ijg8.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe jpeg_error_mgr* jpeg8_std_error(jpeg_error_mgr* p0);
 
+	[DllImport("ijg8.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal static extern unsafe void jpeg8_CreateDecompress(jpeg_decompress_struct* p0, int p1, uint p2);
 
+	[DllImport("ijg8.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void jpeg8_calc_output_dimensions(jpeg_decompress_struct* p0);
 
+	[DllImport("ijg8.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void jpeg8_destroy_decompress(jpeg_decompress_struct* p0);
 
+	[DllImport("ijg8.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe int jpeg8_read_header(jpeg_decompress_struct* p0, int p1);
 
+	[DllImport("ijg8.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe int jpeg8_start_decompress(jpeg_decompress_struct* p0);
 
+	[DllImport("ijg8.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void jpeg8_set_defaults(jpeg_compress_struct* p0);
 
+	[DllImport("ijg8.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void jpeg8_set_quality(jpeg_compress_struct* p0, int p1, int p2);
 
+	[DllImport("ijg8.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal static extern unsafe uint jpeg8_write_scanlines(jpeg_compress_struct* p0, byte** p1, uint p2);
 
+	[DllImport("ijg8.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void jpeg8_start_compress(jpeg_compress_struct* p0, int p1);
 
+	[DllImport("ijg8.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void jpeg8_finish_compress(jpeg_compress_struct* p0);
 
+	[DllImport("ijg8.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal static extern unsafe void jpeg8_CreateCompress(jpeg_compress_struct* p0, int p1, uint p2);
 
+	[DllImport("ijg8.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal static extern unsafe void jpeg8_destroy_compress(jpeg_compress_struct* p0);
 
+	[DllImport("ijg8.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal static extern unsafe uint jpeg8_read_scanlines(jpeg_decompress_struct* p0, byte** p1, uint p2);
 
+	[DllImport("ijg8.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal static extern unsafe void jpeg8_set_colorspace(jpeg_compress_struct* p0, J_COLOR_SPACE p1);
 
+	[DllImport("ijg8.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern unsafe void jpeg8_simple_lossless(jpeg_compress_struct* p0, int p1, int p2);
 
+	[DllImport("ijg8.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal static extern unsafe int jpeg8_resync_to_restart(jpeg_decompress_struct* p0, int p1);
 
+	[DllImport("ijg8.dll", CallingConvention = CallingConvention.Cdecl, CharSet = CharSet.Auto, ExactSpelling = false, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
 	internal static extern unsafe void jpeg8_simple_progression(jpeg_compress_struct* p0);
@@ -557,7 +634,7 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Installs the event manager at offset 0 and its context at offset 4, then returns the
+	/// Installs the event manager at offset 0 and its context in client_data, then returns the
 	/// previous manager. A null cinfo changes nothing and returns null.
 	/// </summary>
 	internal static unsafe opj_event_mgr* opj_set_event_mgr(opj_common_struct* cinfo, opj_event_mgr* event_mgr, void* context)
@@ -566,7 +643,7 @@ internal partial class Module1
 		{
 			opj_event_mgr* result = *(opj_event_mgr**)cinfo;
 			*(opj_event_mgr**)cinfo = event_mgr;
-			*(void**)((byte*)cinfo + 4) = context;
+			cinfo->client_data = context;
 			return result;
 		}
 		return null;
@@ -600,24 +677,24 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Builds a 28-byte handle with these offsets: offset 8 marks compress (0) or decompress (1),
-	/// offset 12 holds the format, and the codec sits at offset 16 for format 0 or offset 20 for
-	/// format 2. Any other format yields null.
+	/// Builds a handle whose is_decompressor marks compress (0) or decompress (1), whose
+	/// codec_format holds the format, and whose codec sits in j2k_handle for format 0 or
+	/// jp2_handle for format 2. Any other format yields null.
 	/// </summary>
 	internal static unsafe opj_cinfo* Opj_create_compress(CODEC_FORMAT format)
 	{
 		void** codec = opj_create_compress(format);
-		opj_cinfo* ptr = (opj_cinfo*)opj_calloc(1u, 28u);
+		opj_cinfo* ptr = (opj_cinfo*)opj_calloc(1u, (uint)sizeof(opj_cinfo));
 		if (ptr == null)
 		{
 			return null;
 		}
-		*(int*)((byte*)ptr + 8) = 0;
+		ptr->common.is_decompressor = 0;
 		// The switch is on format + 1, so case 1 is format 0 and case 3 is format 2.
 		switch ((int)(format + 1))
 		{
 			case 1:
-				*(void***)((byte*)ptr + 16) = codec;
+				ptr->common.j2k_handle = codec;
 				if (codec == null)
 				{
 					opj_free(ptr);
@@ -625,7 +702,7 @@ internal partial class Module1
 				}
 				break;
 			case 3:
-				*(void***)((byte*)ptr + 20) = codec;
+				ptr->common.jp2_handle = codec;
 				if (codec == null)
 				{
 					opj_free(ptr);
@@ -636,7 +713,7 @@ internal partial class Module1
 				opj_free(ptr);
 				return null;
 		}
-		*(int*)((byte*)ptr + 12) = (int)format;
+		ptr->common.codec_format = format;
 		return ptr;
 	}
 
@@ -650,7 +727,7 @@ internal partial class Module1
 		{
 			result = *(opj_event_mgr**)cinfo;
 			*(opj_event_mgr**)cinfo = e;
-			*(void**)((byte*)cinfo + 4) = context;
+			cinfo->client_data = context;
 		}
 		else
 		{
@@ -670,13 +747,13 @@ internal partial class Module1
 		{
 			// The slot read here must match the one Opj_create_compress filled for the stored
 			// format. Any other format is ignored without a call.
-			switch (*(int*)((byte*)cinfo + 12))
+			switch ((int)cinfo->common.codec_format)
 			{
 				case 0:
-					opj_setup_encoder(*(void***)((byte*)cinfo + 16), parameters, image);
+					opj_setup_encoder(cinfo->common.j2k_handle, parameters, image);
 					break;
 				case 2:
-					opj_setup_encoder(*(void***)((byte*)cinfo + 20), parameters, image);
+					opj_setup_encoder(cinfo->common.jp2_handle, parameters, image);
 					break;
 			}
 		}
@@ -690,28 +767,28 @@ internal partial class Module1
 	{
 		if ((cinfo != null) && (cio != null) && (image != null))
 		{
-			switch (*(int*)((byte*)cinfo + 12))
+			switch ((int)cinfo->common.codec_format)
 			{
 				case 0:
-					if (opj_start_compress(*(void***)((byte*)cinfo + 16), image, cio) != 0)
+					if (opj_start_compress(cinfo->common.j2k_handle, image, cio) != 0)
 					{
-						opj_encode(*(void***)((byte*)cinfo + 16), cio);
-						return opj_end_compress(*(void***)((byte*)cinfo + 16), cio);
+						opj_encode(cinfo->common.j2k_handle, cio);
+						return opj_end_compress(cinfo->common.j2k_handle, cio);
 					}
 					// When the start fails, the stream, codec and image are all destroyed here, so
 					// the caller must not release any of them again.
 					opj_stream_destroy(cio);
-					opj_destroy_codec(*(void***)((byte*)cinfo + 16));
+					opj_destroy_codec(cinfo->common.j2k_handle);
 					opj_image_destroy(image);
 					return 0;
 				case 2:
-					if (opj_start_compress(*(void***)((byte*)cinfo + 20), image, cio) != 0)
+					if (opj_start_compress(cinfo->common.jp2_handle, image, cio) != 0)
 					{
-						opj_encode(*(void***)((byte*)cinfo + 20), cio);
-						return opj_end_compress(*(void***)((byte*)cinfo + 20), cio);
+						opj_encode(cinfo->common.jp2_handle, cio);
+						return opj_end_compress(cinfo->common.jp2_handle, cio);
 					}
 					opj_stream_destroy(cio);
-					opj_destroy_codec(*(void***)((byte*)cinfo + 20));
+					opj_destroy_codec(cinfo->common.jp2_handle);
 					opj_image_destroy(image);
 					return 0;
 			}
@@ -737,13 +814,13 @@ internal partial class Module1
 	{
 		if (cinfo != null)
 		{
-			switch (*(int*)((byte*)cinfo + 12))
+			switch ((int)cinfo->common.codec_format)
 			{
 				case 0:
-					opj_destroy_codec(*(void***)((byte*)cinfo + 16));
+					opj_destroy_codec(cinfo->common.j2k_handle);
 					break;
 				case 2:
-					opj_destroy_codec(*(void***)((byte*)cinfo + 20));
+					opj_destroy_codec(cinfo->common.jp2_handle);
 					break;
 			}
 			opj_free(cinfo);
@@ -756,24 +833,24 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same layout as the compress handle, with offset 8 set to 1. Formats 0 and 1 share the codec
-	/// slot at offset 16, and format 2 uses offset 20.
+	/// Same layout as the compress handle, with is_decompressor set to 1. Formats 0 and 1 share
+	/// j2k_handle, and format 2 uses jp2_handle.
 	/// </summary>
 	internal static unsafe opj_dinfo* Opj_create_decompress(CODEC_FORMAT format)
 	{
-		opj_dinfo* ptr = (opj_dinfo*)opj_calloc(1u, 28u);
+		opj_dinfo* ptr = (opj_dinfo*)opj_calloc(1u, (uint)sizeof(opj_dinfo));
 		if (ptr == null)
 		{
 			return null;
 		}
-		*(int*)((byte*)ptr + 8) = 1;
+		ptr->common.is_decompressor = 1;
 		switch ((int)(format + 1))
 		{
 			case 1:
 			case 2:
 			{
 				void** codec = opj_create_decompress(format);
-				*(void***)((byte*)ptr + 16) = codec;
+				ptr->common.j2k_handle = codec;
 				if (codec == null)
 				{
 					opj_free(ptr);
@@ -784,7 +861,7 @@ internal partial class Module1
 			case 3:
 			{
 				void** codec = opj_create_decompress(format);
-				*(void***)((byte*)ptr + 20) = codec;
+				ptr->common.jp2_handle = codec;
 				if (codec == null)
 				{
 					opj_free(ptr);
@@ -796,7 +873,7 @@ internal partial class Module1
 				opj_free(ptr);
 				return null;
 		}
-		*(int*)((byte*)ptr + 12) = (int)format;
+		ptr->common.codec_format = format;
 		return ptr;
 	}
 
@@ -804,16 +881,15 @@ internal partial class Module1
 	{
 		if ((dinfo != null) && (parameters != null))
 		{
-			switch (*(int*)((byte*)dinfo + 12))
+			switch ((int)dinfo->common.codec_format)
 			{
-				// Formats 0 and 1 share the codec slot at offset 16, as set up by
-				// Opj_create_decompress.
+				// Formats 0 and 1 share j2k_handle, as set up by Opj_create_decompress.
 				case 0:
 				case 1:
-					opj_setup_decoder(*(void***)((byte*)dinfo + 16), parameters);
+					opj_setup_decoder(dinfo->common.j2k_handle, parameters);
 					break;
 				case 2:
-					opj_setup_decoder(*(void***)((byte*)dinfo + 20), parameters);
+					opj_setup_decoder(dinfo->common.jp2_handle, parameters);
 					break;
 			}
 		}
@@ -823,14 +899,14 @@ internal partial class Module1
 	{
 		if (dinfo != null)
 		{
-			switch (*(int*)((byte*)dinfo + 12))
+			switch ((int)dinfo->common.codec_format)
 			{
 				case 0:
 				case 1:
-					opj_destroy_codec(*(void***)((byte*)dinfo + 16));
+					opj_destroy_codec(dinfo->common.j2k_handle);
 					break;
 				case 2:
-					opj_destroy_codec(*(void***)((byte*)dinfo + 20));
+					opj_destroy_codec(dinfo->common.jp2_handle);
 					break;
 			}
 			opj_free(dinfo);
@@ -1102,25 +1178,25 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Over-allocates by 35 bytes: 31 for rounding up to a 32-byte boundary and 4 to keep the raw
-	/// pointer just below the returned address.
+	/// Over-allocates by a pointer plus 31 bytes: 31 for rounding up to a 32-byte boundary and a
+	/// pointer-sized slot to keep the raw pointer just below the returned address.
 	/// </summary>
 	internal static unsafe void* AllocateAligned(uint _Bytes)
 	{
-		uint num = _Bytes + 35u;
-		// The sum wraps only when _Bytes is within 35 of uint.MaxValue, and that case is handled
-		// before any allocation.
+		uint num = _Bytes + (uint)sizeof(void*) + 31u;
+		// The sum wraps only when _Bytes is within a pointer plus 31 of uint.MaxValue, and that
+		// case is handled before any allocation.
 		if (num <= _Bytes)
 		{
 			no();
 		}
-		uint num2 = (uint)@new(num);
-		if (num2 != 0)
+		void* num2 = @new(num);
+		if (num2 != null)
 		{
-			// Example: a raw block at 0x1004 gives (0x1004 + 35) & ~31 = 0x1020, and 0x1004 is
-			// written at 0x101C. The result is always at least 4 bytes past the raw start.
-			void* ptr = (byte*)((num2 + 35) & 0xFFFFFFE0u);
-			*(uint*)((byte*)ptr - 4) = num2;
+			// Example: a raw block at 0x1008 gives (0x1008 + 39) & ~31 = 0x1020, and 0x1008 is
+			// written at 0x1018. The result is always at least a pointer past the raw start.
+			void* ptr = (byte*)(((nuint)num2 + (nuint)sizeof(void*) + 31) & ~(nuint)31);
+			*(void**)((byte*)ptr - sizeof(void*)) = num2;
 			return ptr;
 		}
 		// A failed allocation does not come back from this call, so the null after it is never
@@ -1134,7 +1210,7 @@ internal partial class Module1
 		return (byte*)_Where;
 	}
 
-	internal static unsafe charls.ApiResult JpegLSEncode(void* destination, uint destinationLength, uint* bytesWritten, void* source, uint sourceLength, JlsParameters* obj, sbyte* errorMessage)
+	internal static unsafe charls.ApiResult JpegLSEncode(void* destination, uint destinationLength, nuint* bytesWritten, void* source, uint sourceLength, JlsParameters* obj, sbyte* errorMessage)
 	{
 		return JpegLsEncode(destination, destinationLength, bytesWritten, source, sourceLength, obj, errorMessage);
 	}
@@ -1157,9 +1233,9 @@ internal partial class Module1
 	internal static unsafe void jpeg_create_compress_12(jpeg_compress_struct* cinfo)
 	{
 		// 62 and the struct size let the library refuse a caller whose struct layout differs from
-		// the one it was built with. The decompress calls pass 464 for the larger decompress
+		// the one it was built with. The decompress calls pass the size of the larger decompress
 		// struct.
-		jpeg12_CreateCompress(cinfo, 62, 376u);
+		jpeg12_CreateCompress(cinfo, 62, (uint)sizeof(jpeg_compress_struct));
 	}
 
 	internal static unsafe void jpeg_set_defaults_12(jpeg_compress_struct* cinfo)
@@ -1209,7 +1285,7 @@ internal partial class Module1
 
 	internal static unsafe void jpeg_create_decompress_12(jpeg_decompress_struct* dinfo)
 	{
-		jpeg12_CreateDecompress(dinfo, 62, 464u);
+		jpeg12_CreateDecompress(dinfo, 62, (uint)sizeof(jpeg_decompress_struct));
 	}
 
 	internal static unsafe int jpeg_read_header_12(jpeg_decompress_struct* dinfo, int require_image)
@@ -1254,7 +1330,7 @@ internal partial class Module1
 
 	internal static unsafe void jpeg_create_compress_16(jpeg_compress_struct* cinfo)
 	{
-		jpeg16_CreateCompress(cinfo, 62, 376u);
+		jpeg16_CreateCompress(cinfo, 62, (uint)sizeof(jpeg_compress_struct));
 	}
 
 	internal static unsafe void jpeg_set_defaults_16(jpeg_compress_struct* cinfo)
@@ -1307,7 +1383,7 @@ internal partial class Module1
 
 	internal static unsafe void jpeg_create_decompress_16(jpeg_decompress_struct* dinfo)
 	{
-		jpeg16_CreateDecompress(dinfo, 62, 464u);
+		jpeg16_CreateDecompress(dinfo, 62, (uint)sizeof(jpeg_decompress_struct));
 	}
 
 	internal static unsafe int jpeg_read_header_16(jpeg_decompress_struct* dinfo, int require_image)
@@ -1352,7 +1428,7 @@ internal partial class Module1
 
 	internal static unsafe void jpeg_create_compress_8(jpeg_compress_struct* cinfo)
 	{
-		jpeg8_CreateCompress(cinfo, 62, 376u);
+		jpeg8_CreateCompress(cinfo, 62, (uint)sizeof(jpeg_compress_struct));
 	}
 
 	internal static unsafe void jpeg_set_defaults_8(jpeg_compress_struct* cinfo)
@@ -1403,7 +1479,7 @@ internal partial class Module1
 
 	internal static unsafe void jpeg_create_decompress_8(jpeg_decompress_struct* dinfo)
 	{
-		jpeg8_CreateDecompress(dinfo, 62, 464u);
+		jpeg8_CreateDecompress(dinfo, 62, (uint)sizeof(jpeg_decompress_struct));
 	}
 
 	internal static unsafe int jpeg_read_header_8(jpeg_decompress_struct* dinfo, int require_image)
@@ -1447,9 +1523,8 @@ internal partial class Module1
 			return 0;
 		}
 		*__current_exception() = ptr;
-		// The context record follows the exception record in _EXCEPTION_POINTERS, at offset 4 on
-		// x86.
-		void* context = *(void**)((byte*)pExPtrs + 4);
+		// The context record follows the exception record's pointer in _EXCEPTION_POINTERS.
+		void* context = *(void**)((byte*)pExPtrs + sizeof(void*));
 		*__current_exception_context() = context;
 		terminate();
 		return 0;
@@ -1886,7 +1961,7 @@ internal partial class Module1
 	/// missing globals lock or an OutOfMemoryException leaves the list as it was and returns -1.
 	/// </summary>
 	[SecurityCritical]
-	internal static unsafe int _atexit_helper(delegate*<void> func, uint* __pexit_list_size, delegate*<void>** __ponexitend_e, delegate*<void>** __ponexitbegin_e)
+	internal static unsafe int _atexit_helper(delegate*<void> func, uint* __pexit_list_size, void*** __ponexitend_e, void*** __ponexitbegin_e)
 	{
 		bool flag = true;
 		if (func == null)
@@ -1902,27 +1977,27 @@ internal partial class Module1
 			{
 				// Begin and end are stored encoded with EncodePointer. They must be decoded before
 				// any pointer arithmetic and encoded again before being written back.
-				delegate*<void>* ptr2 = (delegate*<void>*)DecodePointer(*__ponexitbegin_e);
-				delegate*<void>* ptr3 = (delegate*<void>*)DecodePointer(*__ponexitend_e);
+				void** ptr2 = (void**)DecodePointer(*__ponexitbegin_e);
+				void** ptr3 = (void**)DecodePointer(*__ponexitend_e);
 				int num = (int)((byte*)ptr3 - (byte*)ptr2);
-				// Capacity is counted in 4-byte entries and num in bytes, so num >> 2 is the
-				// number of used entries. The list grows only when every entry is taken.
-				if ((uint)(*__pexit_list_size - 1) < ((uint)num >> 2))
+				// Capacity is counted in pointer-sized entries and num in bytes, so
+				// num / IntPtr.Size is the number of used entries. The list grows only when every
+				// entry is taken.
+				if ((uint)(*__pexit_list_size - 1) < ((uint)num / (uint)IntPtr.Size))
 				{
 					try
 					{
-						// Growth doubles the byte size but adds at most 2048 bytes (512 entries).
-						// For example, capacity 32 (128 bytes) becomes 256 bytes and capacity 64,
-						// while capacity 600 (2400 bytes) grows by 2048 bytes to 1112 entries.
-						uint num2 = *__pexit_list_size * 4u;
+						// Growth doubles the byte size but adds at most 512 entries. For example,
+						// capacity 32 becomes 64, while capacity 600 grows by 512 to 1112 entries.
+						uint num2 = *__pexit_list_size * (uint)IntPtr.Size;
 						uint num3;
-						if (num2 < 2048)
+						if (num2 < 512u * (uint)IntPtr.Size)
 						{
 							num3 = num2;
 						}
 						else
 						{
-							num3 = 2048u;
+							num3 = 512u * (uint)IntPtr.Size;
 						}
 						IntPtr intPtr = new((int)(num2 + num3));
 						IntPtr ptr4 = new(ptr2);
@@ -1930,8 +2005,8 @@ internal partial class Module1
 						IntPtr intPtr3 = intPtr2;
 						// ReAllocHGlobal may move the block, so end is rebuilt from the saved byte
 						// offset instead of being reused.
-						ptr3 = (delegate*<void>*)((byte*)intPtr3.ToPointer() + num);
-						ptr2 = (delegate*<void>*)intPtr3.ToPointer();
+						ptr3 = (void**)((byte*)intPtr3.ToPointer() + num);
+						ptr2 = (void**)intPtr3.ToPointer();
 						uint num4 = *__pexit_list_size;
 						uint num5;
 						if (512 < num4)
@@ -1948,22 +2023,22 @@ internal partial class Module1
 					{
 						// If the larger growth fails, a smaller reallocation is tried, and end is
 						// again rebuilt from its offset into the old block.
-						IntPtr intPtr4 = new((int)(*__pexit_list_size * 4u + 8u));
+						IntPtr intPtr4 = new((int)((*__pexit_list_size + 4u) * (uint)IntPtr.Size));
 						IntPtr ptr5 = new(ptr2);
 						IntPtr ptr6 = Marshal.ReAllocHGlobal(ptr5, intPtr4);
 						IntPtr intPtr5 = ptr6;
-						ptr3 = (delegate*<void>*)((byte*)intPtr5.ToPointer() + ((byte*)ptr3 - (byte*)ptr2));
-						ptr2 = (delegate*<void>*)intPtr5.ToPointer();
+						ptr3 = (void**)((byte*)intPtr5.ToPointer() + ((byte*)ptr3 - (byte*)ptr2));
+						ptr2 = (void**)intPtr5.ToPointer();
 						*__pexit_list_size += 4u;
 					}
 				}
-				*ptr3 = func;
-				ptr3 = (delegate*<void>*)((byte*)ptr3 + 4);
+				*ptr3 = (void*)func;
+				ptr3++;
 				// ptr is set only after the store succeeds, so an exception before this point
 				// makes the method return -1.
 				ptr = func;
-				*__ponexitbegin_e = (delegate*<void>*)EncodePointer(ptr2);
-				*__ponexitend_e = (delegate*<void>*)EncodePointer(ptr3);
+				*__ponexitbegin_e = (void**)EncodePointer(ptr2);
+				*__ponexitend_e = (void**)EncodePointer(ptr3);
 			}
 			catch (OutOfMemoryException)
 			{
@@ -1988,10 +2063,10 @@ internal partial class Module1
 		// earlier values.
 		if (AcquireGlobals() == flag)
 		{
-			// 128 bytes hold 32 four-byte entries, matching the capacity set below. Begin equal to
-			// end marks an empty list.
-			IntPtr intPtr = Marshal.AllocHGlobal(128);
-			mw = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
+			// The block holds 32 pointer-sized entries, matching the capacity set below. Begin
+			// equal to end marks an empty list.
+			IntPtr intPtr = Marshal.AllocHGlobal(32 * IntPtr.Size);
+			mw = (void**)EncodePointer(intPtr.ToPointer());
 			na = mw;
 			mx = 32u;
 			result = 1;
@@ -2008,8 +2083,8 @@ internal partial class Module1
 		// list was not set up.
 		if (AcquireGlobals() == flag)
 		{
-			IntPtr intPtr = Marshal.AllocHGlobal(128);
-			__onexitbegin_app_domain = (delegate*<void>*)EncodePointer(intPtr.ToPointer());
+			IntPtr intPtr = Marshal.AllocHGlobal(32 * IntPtr.Size);
+			__onexitbegin_app_domain = (void**)EncodePointer(intPtr.ToPointer());
 			__onexitend_app_domain = __onexitbegin_app_domain;
 			__exit_list_size_app_domain = 32u;
 		}
