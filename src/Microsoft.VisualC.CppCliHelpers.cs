@@ -43,6 +43,10 @@ internal partial class Module1
 	[FixedAddressValueType]
 	internal static Progress perAppDomainProgress;
 
+	/// <summary>
+	/// The exit lists keep their function pointers as void*, since Mono cannot compile a pointer to
+	/// a function pointer type.
+	/// </summary>
 	[FixedAddressValueType]
 	internal static unsafe void** __onexitend_app_domain;
 

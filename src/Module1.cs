@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Security;
-using System.Threading;
 using c;
 
 /// <summary>
@@ -29,6 +28,9 @@ internal partial class Module1
 	/// </summary>
 	internal static bool mj;
 
+	/// <summary>
+	/// The flag GetModuleFlag reports.
+	/// </summary>
 	internal static bool md;
 
 	/// <summary>
@@ -69,21 +71,32 @@ internal partial class Module1
 		}
 	}
 
+	/// <summary>
+	/// The module has a per-process part to initialize: the process-wide exit list.
+	/// </summary>
 	internal static bool rl()
 	{
 		return true;
 	}
 
+	/// <summary>
+	/// The module has a native part to initialize: the C runtime state that NativeExitCallback
+	/// tears down.
+	/// </summary>
 	internal static bool rm()
 	{
 		return true;
 	}
 
+	/// <summary>
+	/// The start-up steps. Each sets its message first, so that a failure reports it.
+	/// </summary>
 	[SecurityCritical]
 	internal static unsafe void sd(LanguageSupport* b)
 	{
 		SetHandleString((hk*)b, "The C++ module failed to load during vtable initialization.\n");
 		vtablesProgress = Progress.Started;
+		// No native vtables need fixing up here.
 		vtablesProgress = Progress.Finished;
 		isDefaultDomain = AppDomain.CurrentDomain.IsDefaultAppDomain();
 		if (isDefaultDomain)
@@ -97,6 +110,7 @@ internal partial class Module1
 			if (__scrt_current_native_startup_state == __scrt_native_startup_state.__scrt_uninitialized)
 			{
 				__scrt_current_native_startup_state = __scrt_native_startup_state.__scrt_initializing;
+				// The codecs' libraries initialize themselves, so no native initializers run here.
 				__scrt_current_native_startup_state = __scrt_native_startup_state.__scrt_initialized;
 				mj = true;
 			}
@@ -119,12 +133,18 @@ internal partial class Module1
 		initializedFlag = 1;
 	}
 
+	/// <summary>
+	/// Runs DefaultDomainCallback, from the default domain, where sd calls it.
+	/// </summary>
 	[SecuritySafeCritical]
 	internal static unsafe void rp()
 	{
 		DefaultDomainCallback(null);
 	}
 
+	/// <summary>
+	/// The process-wide teardown that the last domain to leave runs.
+	/// </summary>
 	[SecurityCritical]
 	internal static unsafe void sg()
 	{
