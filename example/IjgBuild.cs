@@ -8,6 +8,8 @@ internal abstract unsafe class IjgBuild
 
 	internal abstract int Bits { get; }
 
+	internal int SampleSize => Bits > 8 ? 2 : 1;
+
 	internal abstract jpeg_error_mgr* StdError(jpeg_error_mgr* err);
 
 	internal abstract void CreateCompress(jpeg_compress_struct* cinfo);

@@ -67,7 +67,7 @@ internal static unsafe class JpegCodec
 
 	internal static byte[] Compress(IjgBuild build, int[] image, int width, int height, CompressionSetup setup)
 	{
-		int sampleSize = build.Bits > 8 ? 2 : 1;
+		int sampleSize = build.SampleSize;
 		jpeg_error_mgr err;
 		jpeg_compress_struct cinfo;
 		cinfo.err = build.StdError(&err);
@@ -122,7 +122,7 @@ internal static unsafe class JpegCodec
 
 	internal static int[] Decompress(IjgBuild build, byte[] encoded)
 	{
-		int sampleSize = build.Bits > 8 ? 2 : 1;
+		int sampleSize = build.SampleSize;
 		jpeg_error_mgr err;
 		jpeg_decompress_struct dinfo;
 		dinfo.err = build.StdError(&err);
