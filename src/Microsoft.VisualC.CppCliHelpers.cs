@@ -2027,6 +2027,7 @@ internal partial class Module1
 					{
 						// If the larger growth fails, a smaller reallocation is tried, and end is
 						// again rebuilt from its offset into the old block.
+						// The block gains four entries, the same four that the capacity gains.
 						IntPtr intPtr4 = new((int)((*__pexit_list_size + 4u) * (uint)IntPtr.Size));
 						IntPtr ptr5 = new(ptr2);
 						IntPtr ptr6 = Marshal.ReAllocHGlobal(ptr5, intPtr4);
