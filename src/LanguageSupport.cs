@@ -1,6 +1,6 @@
 using System.Runtime.InteropServices;
 
-namespace c
+namespace CrtImplementationDetails
 {
 	/// <summary>
 	/// The start-up state that InitializeLanguageSupport and its steps take by pointer. Its first
@@ -8,14 +8,14 @@ namespace c
 	/// </summary>
 	internal struct LanguageSupport
 	{
-		internal hk _msg;
+		internal gcroot _msg;
 	}
 
 	/// <summary>
 	/// A slot that holds a GCHandle to a managed string.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential, Size = 8)]
-	internal struct hk
+	internal struct gcroot
 	{
 	}
 

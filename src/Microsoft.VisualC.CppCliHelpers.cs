@@ -9,12 +9,7 @@ using System.Runtime.Versioning;
 using System.Security;
 using System.Security.Permissions;
 using System.Threading;
-using c;
-using n;
-using l;
-using j;
-using f;
-using d;
+using CrtImplementationDetails;
 
 internal partial class Module1
 {
@@ -568,7 +563,7 @@ internal partial class Module1
 	/// <summary>
 	/// Placement form: returns _Where unchanged and allocates nothing.
 	/// </summary>
-	internal static unsafe void* @new(uint __unnamed000, void* _Where, n.__clr_placement_new_t __unnamed002)
+	internal static unsafe void* @new(uint __unnamed000, void* _Where, OpenJpeg.__clr_placement_new_t __unnamed002)
 	{
 		return (byte*)_Where;
 	}
@@ -922,36 +917,36 @@ internal partial class Module1
 		opj_set_default_decoder_parameters(parameters);
 	}
 
-	internal static unsafe void DestroyStringPair(std.dj* b)
+	internal static unsafe void DestroyStringPair(std._Compressed_pair* b)
 	{
 	}
 
-	internal static unsafe void DestroyStringValue(std.dn* b)
+	internal static unsafe void DestroyStringValue(std._String_val* b)
 	{
 	}
 
-	internal static unsafe std.dr* GetStringAllocator(std.bz* b)
+	internal static unsafe std.allocator* GetStringAllocator(std.basic_string* b)
 	{
-		return (std.dr*)b;
+		return (std.allocator*)b;
 	}
 
-	internal static unsafe std.dr* GetStringAllocatorConst(std.bz* b)
+	internal static unsafe std.allocator* GetStringAllocatorConst(std.basic_string* b)
 	{
-		return (std.dr*)b;
+		return (std.allocator*)b;
 	}
 
 	/// <summary>
 	/// Resets to an empty inline string. Capacity 15 leaves room for the terminator in the 16-byte
 	/// buffer.
 	/// </summary>
-	internal static unsafe void TidyInitString(std.bz* b)
+	internal static unsafe void TidyInitString(std.basic_string* b)
 	{
 		b->_Mysize = 0u;
 		b->_Myres = 15u;
 		b->_Bx._Buf[0] = 0;
 	}
 
-	internal static unsafe void BxtyInit(std.dn._Bxty* b)
+	internal static unsafe void BxtyInit(std._String_val._Bxty* b)
 	{
 	}
 
@@ -959,7 +954,7 @@ internal partial class Module1
 	/// Up to 15 chars are kept inline. Once capacity reaches 16, the first word of the buffer holds
 	/// a heap pointer instead.
 	/// </summary>
-	internal static unsafe sbyte* GetStringPointer(std.dn* b)
+	internal static unsafe sbyte* GetStringPointer(std._String_val* b)
 	{
 		sbyte* ptr = (sbyte*)b;
 		byte result;
@@ -978,15 +973,15 @@ internal partial class Module1
 		return ptr;
 	}
 
-	internal static unsafe std.dr* CopyAllocator(std.dr* b, std.dr* _Al)
+	internal static unsafe std.allocator* CopyAllocator(std.allocator* b, std.allocator* _Al)
 	{
-		return (std.dr*)b;
+		return (std.allocator*)b;
 	}
 
 	[SpecialName]
-	internal static unsafe std.dr* AssignAllocator(std.dr* b, std.dr* A_0)
+	internal static unsafe std.allocator* AssignAllocator(std.allocator* b, std.allocator* A_0)
 	{
-		return (std.dr*)b;
+		return (std.allocator*)b;
 	}
 
 	/// <summary>
@@ -1006,26 +1001,26 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe std.dr* GetPairAllocator(std.dj* b)
+	internal static unsafe std.allocator* GetPairAllocator(std._Compressed_pair* b)
 	{
-		return (std.dr*)b;
+		return (std.allocator*)b;
 	}
 
-	internal static unsafe std.dr* GetPairAllocatorConst(std.dj* b)
+	internal static unsafe std.allocator* GetPairAllocatorConst(std._Compressed_pair* b)
 	{
-		return (std.dr*)b;
+		return (std.allocator*)b;
 	}
 
-	internal static unsafe void StringCopyInit(std.bz* b, std.bz* _Right)
+	internal static unsafe void StringCopyInit(std.basic_string* b, std.basic_string* _Right)
 	{
 	}
 
-	internal static unsafe void StringValueInit(std.dn* b)
+	internal static unsafe void StringValueInit(std._String_val* b)
 	{
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool IsLargeString(std.dn* b)
+	internal static unsafe bool IsLargeString(std._String_val* b)
 	{
 		// Uses the same threshold of 16 as GetStringPointer.
 		bool result;
@@ -1068,9 +1063,9 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe std.dr* ForwardAllocator(std.dr* _Arg)
+	internal static unsafe std.allocator* ForwardAllocator(std.allocator* _Arg)
 	{
-		return (std.dr*)_Arg;
+		return (std.allocator*)_Arg;
 	}
 
 	internal static unsafe void DestroyPointer(sbyte** _Obj)
@@ -1087,17 +1082,17 @@ internal partial class Module1
 		return (sbyte*)_Ptr;
 	}
 
-	internal static unsafe std.dn* ForwardStringValue(std.dn* _Val)
+	internal static unsafe std._String_val* ForwardStringValue(std._String_val* _Val)
 	{
-		return (std.dn*)_Val;
+		return (std._String_val*)_Val;
 	}
 
-	internal static unsafe std.dn* AddressOfStringValue(std.dn* _Val)
+	internal static unsafe std._String_val* AddressOfStringValue(std._String_val* _Val)
 	{
-		return (std.dn*)_Val;
+		return (std._String_val*)_Val;
 	}
 
-	internal static unsafe uint StringMaxSize(std.bz* b)
+	internal static unsafe uint StringMaxSize(std.basic_string* b)
 	{
 		return 2147483647u;
 	}
@@ -1105,7 +1100,7 @@ internal partial class Module1
 	/// <summary>
 	/// Same size rule as AllocateBytes, at one byte per char.
 	/// </summary>
-	internal static unsafe sbyte* AllocateChars(std.dr* b, uint _Count)
+	internal static unsafe sbyte* AllocateChars(std.allocator* b, uint _Count)
 	{
 		void* result;
 		if (_Count >= 4096u)
@@ -1123,14 +1118,14 @@ internal partial class Module1
 		return (sbyte*)result;
 	}
 
-	internal static unsafe uint AllocatorMaxSize(std.dr* A_0)
+	internal static unsafe uint AllocatorMaxSize(std.allocator* A_0)
 	{
 		return 4294967295u;
 	}
 
-	internal static unsafe std.dr* MoveAllocator(std.dr* _Arg)
+	internal static unsafe std.allocator* MoveAllocator(std.allocator* _Arg)
 	{
-		return (std.dr*)_Arg;
+		return (std.allocator*)_Arg;
 	}
 
 	internal static unsafe void ConstructPointerCopy(sbyte** _Obj, sbyte** b)
@@ -1209,7 +1204,7 @@ internal partial class Module1
 		return null;
 	}
 
-	internal static unsafe void* @new(uint __unnamed000, void* _Where, l.__clr_placement_new_t __unnamed002)
+	internal static unsafe void* @new(uint __unnamed000, void* _Where, JpegLs.__clr_placement_new_t __unnamed002)
 	{
 		return (byte*)_Where;
 	}
@@ -1224,7 +1219,7 @@ internal partial class Module1
 		return JpegLsDecode(destination, (uint)destinationLength, source, sourceLength, obj, errorMessage);
 	}
 
-	internal static unsafe void* @new(uint __unnamed000, void* _Where, j.__clr_placement_new_t __unnamed002)
+	internal static unsafe void* @new(uint __unnamed000, void* _Where, Ijg12.__clr_placement_new_t __unnamed002)
 	{
 		return (byte*)_Where;
 	}
@@ -1322,7 +1317,7 @@ internal partial class Module1
 		return jpeg12_resync_to_restart(dinfo, desired);
 	}
 
-	internal static unsafe void* @new(uint __unnamed000, void* _Where, f.__clr_placement_new_t __unnamed002)
+	internal static unsafe void* @new(uint __unnamed000, void* _Where, Ijg16.__clr_placement_new_t __unnamed002)
 	{
 		return (byte*)_Where;
 	}
@@ -1420,7 +1415,7 @@ internal partial class Module1
 		return jpeg16_resync_to_restart(dinfo, desired);
 	}
 
-	internal static unsafe void* @new(uint __unnamed000, void* _Where, d.__clr_placement_new_t __unnamed002)
+	internal static unsafe void* @new(uint __unnamed000, void* _Where, Ijg8.__clr_placement_new_t __unnamed002)
 	{
 		return (byte*)_Where;
 	}
@@ -1659,7 +1654,7 @@ internal partial class Module1
 	[SecuritySafeCritical]
 	internal static unsafe void InitializeDefaultAppDomain(LanguageSupport* b)
 	{
-		SetHandleString((hk*)b, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+		SetHandleString((gcroot*)b, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
 		rp();
 	}
 
@@ -1667,7 +1662,7 @@ internal partial class Module1
 	[SecurityCritical]
 	internal static unsafe void InitializeUninitializer(LanguageSupport* b)
 	{
-		SetHandleString((hk*)b, "The C++ module failed to load during registration for the unload events.\n");
+		SetHandleString((gcroot*)b, "The C++ module failed to load during registration for the unload events.\n");
 		RegisterModuleUninitializer(new EventHandler(DomainUnload));
 	}
 
@@ -1742,14 +1737,14 @@ internal partial class Module1
 	[SecurityCritical]
 	internal static unsafe LanguageSupport* ConstructLanguageSupport(LanguageSupport* b)
 	{
-		AllocateHandle((hk*)b);
+		AllocateHandle((gcroot*)b);
 		return b;
 	}
 
 	[SecurityCritical]
 	internal static unsafe void DestructLanguageSupport(LanguageSupport* b)
 	{
-		FreeHandle((hk*)b);
+		FreeHandle((gcroot*)b);
 	}
 
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
@@ -1763,7 +1758,7 @@ internal partial class Module1
 		{
 			// This general message is in place before any step runs. Later steps replace it with a
 			// more specific one, and the handlers report whichever message was set last.
-			SetHandleString((hk*)b, "The C++ module failed to load.\n");
+			SetHandleString((gcroot*)b, "The C++ module failed to load.\n");
 			// The increment sits in a finally block under a constrained region, so nothing can
 			// interrupt it between the increment and setting the flag. The flag tells the handlers
 			// whether a matching decrement is owed.
@@ -1784,7 +1779,7 @@ internal partial class Module1
 			{
 				Cleanup(b, innerException);
 			}
-			ThrowModuleLoadException(GetHandleString((hk*)b), innerException);
+			ThrowModuleLoadException(GetHandleString((gcroot*)b), innerException);
 		}
 		catch
 		{
@@ -1792,12 +1787,12 @@ internal partial class Module1
 			{
 				Cleanup(b, null);
 			}
-			ThrowModuleLoadException(GetHandleString((hk*)b), null);
+			ThrowModuleLoadException(GetHandleString((gcroot*)b), null);
 		}
 	}
 
 	[SecuritySafeCritical]
-	internal static unsafe string GetHandleString(hk* b)
+	internal static unsafe string GetHandleString(gcroot* b)
 	{
 		// The slot holds a 32-bit GCHandle value, as stored by AllocateHandle.
 		IntPtr intPtr = new(*(int*)b);
@@ -1807,7 +1802,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static unsafe hk* SetHandleString(hk* b, string t)
+	internal static unsafe gcroot* SetHandleString(gcroot* b, string t)
 	{
 		IntPtr intPtr = new(*(int*)b);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -1817,7 +1812,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal static unsafe void FreeHandle(hk* b)
+	internal static unsafe void FreeHandle(gcroot* b)
 	{
 		IntPtr intPtr = new(*(int*)b);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -1828,7 +1823,7 @@ internal partial class Module1
 
 	[SecuritySafeCritical]
 	[DebuggerStepThrough]
-	internal static unsafe hk* AllocateHandle(hk* b)
+	internal static unsafe gcroot* AllocateHandle(gcroot* b)
 	{
 		// The handle starts with a null target, and SetHandleString fills it later.
 		IntPtr intPtr = (IntPtr)GCHandle.Alloc(null);

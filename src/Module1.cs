@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Security;
-using c;
+using CrtImplementationDetails;
 
 /// <summary>
 /// The module's start, its process-wide state and the exit lists' runs.
@@ -94,7 +94,7 @@ internal partial class Module1
 	[SecurityCritical]
 	internal static unsafe void sd(LanguageSupport* b)
 	{
-		SetHandleString((hk*)b, "The C++ module failed to load during vtable initialization.\n");
+		SetHandleString((gcroot*)b, "The C++ module failed to load during vtable initialization.\n");
 		vtablesProgress = Progress.Started;
 		// No native vtables need fixing up here.
 		vtablesProgress = Progress.Finished;
@@ -105,7 +105,7 @@ internal partial class Module1
 		}
 		if (rm() && !mm)
 		{
-			SetHandleString((hk*)b, "The C++ module failed to load during native initialization.\n");
+			SetHandleString((gcroot*)b, "The C++ module failed to load during native initialization.\n");
 			nativeProgress = Progress.Started;
 			if (__scrt_current_native_startup_state == __scrt_native_startup_state.__scrt_uninitialized)
 			{
@@ -119,13 +119,13 @@ internal partial class Module1
 		}
 		if (rl() && !mf)
 		{
-			SetHandleString((hk*)b, "The C++ module failed to load during process initialization.\n");
+			SetHandleString((gcroot*)b, "The C++ module failed to load during process initialization.\n");
 			perProcessProgress = Progress.Started;
 			_initatexit_m();
 			mf = true;
 			perProcessProgress = Progress.Finished;
 		}
-		SetHandleString((hk*)b, "The C++ module failed to load during appdomain initialization.\n");
+		SetHandleString((gcroot*)b, "The C++ module failed to load during appdomain initialization.\n");
 		perAppDomainProgress = Progress.Started;
 		_initatexit_app_domain();
 		perAppDomainProgress = Progress.Finished;

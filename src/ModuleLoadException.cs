@@ -1,6 +1,6 @@
 using System;
 
-namespace c
+namespace CrtImplementationDetails
 {
 	/// <summary>
 	/// Thrown when the module fails to start.

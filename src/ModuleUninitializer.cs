@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace c
+namespace CrtImplementationDetails
 {
 	/// <summary>
 	/// Keeps the module's unload handlers and runs each once, last registered first, when the

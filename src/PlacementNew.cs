@@ -1,34 +1,34 @@
 // The tags that select the placement form of operator new, one for each part of the module.
 
-namespace n
+namespace OpenJpeg
 {
 	internal struct __clr_placement_new_t
 	{
 	}
 }
 
-namespace l
+namespace JpegLs
 {
 	internal struct __clr_placement_new_t
 	{
 	}
 }
 
-namespace j
+namespace Ijg12
 {
 	internal struct __clr_placement_new_t
 	{
 	}
 }
 
-namespace f
+namespace Ijg16
 {
 	internal struct __clr_placement_new_t
 	{
 	}
 }
 
-namespace d
+namespace Ijg8
 {
 	internal struct __clr_placement_new_t
 	{

@@ -33,9 +33,9 @@ namespace std
 	/// <summary>
 	/// The string: up to 15 chars inline in _Bx, else a heap pointer in its first word.
 	/// </summary>
-	internal struct bz
+	internal struct basic_string
 	{
-		internal dn._Bxty _Bx;
+		internal _String_val._Bxty _Bx;
 
 		internal uint _Mysize;
 
@@ -45,7 +45,7 @@ namespace std
 	/// <summary>
 	/// The string's value.
 	/// </summary>
-	internal struct dn
+	internal struct _String_val
 	{
 		[StructLayout(LayoutKind.Explicit)]
 		internal unsafe struct _Bxty
@@ -68,7 +68,7 @@ namespace std
 	/// The pair of the allocator, which takes no room, and the string's value.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential, Size = 24)]
-	internal struct dj
+	internal struct _Compressed_pair
 	{
 	}
 
@@ -76,7 +76,7 @@ namespace std
 	/// The string's allocator.
 	/// </summary>
 	[StructLayout(LayoutKind.Sequential, Size = 1)]
-	internal struct dr
+	internal struct allocator
 	{
 	}
 }

@@ -14,9 +14,9 @@ public unsafe class HelperTests
 	[Fact]
 	public void StringsKeepFifteenCharsInlineAndAHeapPointerFromCapacitySixteen()
 	{
-		std.bz text;
+		std.basic_string text;
 		Module1.TidyInitString(&text);
-		std.dn* value = (std.dn*)&text;
+		std._String_val* value = (std._String_val*)&text;
 		Assert.Equal(0u, text._Mysize);
 		Assert.Equal(0, text._Bx._Buf[0]);
 		Assert.False(Module1.IsLargeString(value));

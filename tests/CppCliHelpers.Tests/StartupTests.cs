@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Threading;
-using c;
+using CrtImplementationDetails;
 using Xunit;
 
 /// <summary>
@@ -70,7 +70,7 @@ public unsafe class StartupTests
 		LanguageSupport languageSupport;
 		Module1.ConstructLanguageSupport(&languageSupport);
 		Module1.InitializeDefaultAppDomain(&languageSupport);
-		Assert.Equal("The C++ module failed to load while attempting to initialize the default appdomain.\n", Module1.GetHandleString((hk*)&languageSupport));
+		Assert.Equal("The C++ module failed to load while attempting to initialize the default appdomain.\n", Module1.GetHandleString((gcroot*)&languageSupport));
 		Module1.DestructLanguageSupport(&languageSupport);
 	}
 
