@@ -1187,7 +1187,7 @@ internal partial class Module1
 		// case is handled before any allocation.
 		if (num <= _Bytes)
 		{
-			no();
+			ThrowBadArrayNewLength();
 		}
 		void* num2 = @new(num);
 		if (num2 != null)
@@ -1595,11 +1595,11 @@ internal partial class Module1
 	internal static bool CheckNativeStartupState()
 	{
 		byte result;
-		if (rl() && !mf)
+		if (HasPerProcess() && !perProcessInitialized)
 		{
 			result = 1;
 		}
-		else if (rm() && !mm && __scrt_current_native_startup_state == __scrt_native_startup_state.__scrt_uninitialized)
+		else if (HasNative() && !nativeInitialized && __scrt_current_native_startup_state == __scrt_native_startup_state.__scrt_uninitialized)
 		{
 			result = 1;
 		}
@@ -1613,7 +1613,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool GetModuleFlag()
 	{
-		return md;
+		return moduleFlag;
 	}
 
 	internal static void ResetInitializedFlag()
@@ -1655,7 +1655,7 @@ internal partial class Module1
 	internal static unsafe void InitializeDefaultAppDomain(LanguageSupport* b)
 	{
 		SetHandleString((gcroot*)b, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-		rp();
+		RunDefaultDomainCallback();
 	}
 
 	[DebuggerStepThrough]
@@ -1679,14 +1679,14 @@ internal partial class Module1
 		// tested here is set. The startup state then returns to uninitialized so
 		// CheckNativeStartupState accepts a later start.
 		_exit_callback();
-		mf = false;
-		if (mj)
+		perProcessInitialized = false;
+		if (ownsNativeStartup)
 		{
 			_cexit();
 			__scrt_current_native_startup_state = __scrt_native_startup_state.__scrt_uninitialized;
-			mj = false;
+			ownsNativeStartup = false;
 		}
-		mm = false;
+		nativeInitialized = false;
 		return 0;
 	}
 
@@ -1701,11 +1701,11 @@ internal partial class Module1
 		{
 			// The counter is decremented before the exit callbacks run. The process-wide step
 			// after them runs only for the last domain to leave.
-			bool num = Interlocked.Decrement(ref mg) == 0;
+			bool num = Interlocked.Decrement(ref domainCount) == 0;
 			RunAppDomainExitCallbacks();
 			if (num)
 			{
-				sg();
+				RunProcessTeardown();
 			}
 		}
 	}
@@ -1717,11 +1717,11 @@ internal partial class Module1
 	{
 		try
 		{
-			bool flag = Interlocked.Decrement(ref mg) == 0;
+			bool flag = Interlocked.Decrement(ref domainCount) == 0;
 			RunAppDomainExitCallbacks();
 			if (flag)
 			{
-				sg();
+				RunProcessTeardown();
 			}
 		}
 		catch (Exception nestedException)
@@ -1768,10 +1768,10 @@ internal partial class Module1
 			}
 			finally
 			{
-				Interlocked.Increment(ref mg);
+				Interlocked.Increment(ref domainCount);
 				flag = true;
 			}
-			sd(b);
+			RunStartupSteps(b);
 		}
 		catch (Exception innerException)
 		{
@@ -1849,7 +1849,7 @@ internal partial class Module1
 	internal static unsafe void SetGlobals(object value)
 	{
 		globalsHandle = null;
-		ss(value);
+		AllocateGlobalsHandle(value);
 	}
 
 	[SecurityCritical]
@@ -1858,7 +1858,7 @@ internal partial class Module1
 	internal static bool HasGlobals()
 	{
 		byte result;
-		if (st() == null)
+		if (GetGlobals() == null)
 		{
 			result = 0;
 		}
@@ -1890,7 +1890,7 @@ internal partial class Module1
 		globalsRefCount = globalsRefCount - 1;
 		if (globalsRefCount == 0)
 		{
-			su();
+			FreeGlobalsHandle();
 		}
 	}
 
@@ -1898,14 +1898,14 @@ internal partial class Module1
 	[SecurityCritical]
 	internal static void EnterGlobalsLock()
 	{
-		Monitor.Enter(st());
+		Monitor.Enter(GetGlobals());
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
 	internal static void ExitGlobalsLock()
 	{
-		Monitor.Exit(st());
+		Monitor.Exit(GetGlobals());
 	}
 
 	[DebuggerStepThrough]
@@ -2066,9 +2066,9 @@ internal partial class Module1
 			// The block holds 32 pointer-sized entries, matching the capacity set below. Begin
 			// equal to end marks an empty list.
 			IntPtr intPtr = Marshal.AllocHGlobal(32 * IntPtr.Size);
-			mw = (void**)EncodePointer(intPtr.ToPointer());
-			na = mw;
-			mx = 32u;
+			__onexitbegin_m = (void**)EncodePointer(intPtr.ToPointer());
+			__onexitend_m = __onexitbegin_m;
+			__exit_list_size_m = 32u;
 			result = 1;
 		}
 		return result;

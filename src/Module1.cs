@@ -11,27 +11,27 @@ internal partial class Module1
 	/// <summary>
 	/// How many domains have loaded the module.
 	/// </summary>
-	internal static int mg;
+	internal static int domainCount;
 
 	/// <summary>
 	/// The per-process part is initialized.
 	/// </summary>
-	internal static bool mf;
+	internal static bool perProcessInitialized;
 
 	/// <summary>
 	/// The native part is initialized.
 	/// </summary>
-	internal static bool mm;
+	internal static bool nativeInitialized;
 
 	/// <summary>
 	/// The native part was initialized by this module, so CRT teardown is owed.
 	/// </summary>
-	internal static bool mj;
+	internal static bool ownsNativeStartup;
 
 	/// <summary>
 	/// The flag GetModuleFlag reports.
 	/// </summary>
-	internal static bool md;
+	internal static bool moduleFlag;
 
 	/// <summary>
 	/// The DllMain call in progress: none unless one sets it.
@@ -43,11 +43,11 @@ internal partial class Module1
 	/// <summary>
 	/// The process-wide exit list: begin and end, both stored encoded, and capacity in entries.
 	/// </summary>
-	internal static unsafe void** mw;
+	internal static unsafe void** __onexitbegin_m;
 
-	internal static unsafe void** na;
+	internal static unsafe void** __onexitend_m;
 
-	internal static uint mx;
+	internal static uint __exit_list_size_m;
 
 	internal enum __scrt_native_startup_state
 	{
@@ -74,7 +74,7 @@ internal partial class Module1
 	/// <summary>
 	/// The module has a per-process part to initialize: the process-wide exit list.
 	/// </summary>
-	internal static bool rl()
+	internal static bool HasPerProcess()
 	{
 		return true;
 	}
@@ -83,7 +83,7 @@ internal partial class Module1
 	/// The module has a native part to initialize: the C runtime state that NativeExitCallback
 	/// tears down.
 	/// </summary>
-	internal static bool rm()
+	internal static bool HasNative()
 	{
 		return true;
 	}
@@ -92,7 +92,7 @@ internal partial class Module1
 	/// The start-up steps. Each sets its message first, so that a failure reports it.
 	/// </summary>
 	[SecurityCritical]
-	internal static unsafe void sd(LanguageSupport* b)
+	internal static unsafe void RunStartupSteps(LanguageSupport* b)
 	{
 		SetHandleString((gcroot*)b, "The C++ module failed to load during vtable initialization.\n");
 		vtablesProgress = Progress.Started;
@@ -103,7 +103,7 @@ internal partial class Module1
 		{
 			InitializeDefaultAppDomain(b);
 		}
-		if (rm() && !mm)
+		if (HasNative() && !nativeInitialized)
 		{
 			SetHandleString((gcroot*)b, "The C++ module failed to load during native initialization.\n");
 			nativeProgress = Progress.Started;
@@ -112,17 +112,17 @@ internal partial class Module1
 				__scrt_current_native_startup_state = __scrt_native_startup_state.__scrt_initializing;
 				// The codecs' libraries initialize themselves, so no native initializers run here.
 				__scrt_current_native_startup_state = __scrt_native_startup_state.__scrt_initialized;
-				mj = true;
+				ownsNativeStartup = true;
 			}
-			mm = true;
+			nativeInitialized = true;
 			nativeProgress = Progress.Finished;
 		}
-		if (rl() && !mf)
+		if (HasPerProcess() && !perProcessInitialized)
 		{
 			SetHandleString((gcroot*)b, "The C++ module failed to load during process initialization.\n");
 			perProcessProgress = Progress.Started;
 			_initatexit_m();
-			mf = true;
+			perProcessInitialized = true;
 			perProcessProgress = Progress.Finished;
 		}
 		SetHandleString((gcroot*)b, "The C++ module failed to load during appdomain initialization.\n");
@@ -134,10 +134,10 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Runs DefaultDomainCallback, from the default domain, where sd calls it.
+	/// Runs DefaultDomainCallback, from the default domain, where RunStartupSteps calls it.
 	/// </summary>
 	[SecuritySafeCritical]
-	internal static unsafe void rp()
+	internal static unsafe void RunDefaultDomainCallback()
 	{
 		DefaultDomainCallback(null);
 	}
@@ -146,7 +146,7 @@ internal partial class Module1
 	/// The process-wide teardown that the last domain to leave runs.
 	/// </summary>
 	[SecurityCritical]
-	internal static unsafe void sg()
+	internal static unsafe void RunProcessTeardown()
 	{
 		if (perProcessProgress != Progress.NotStarted || nativeProgress != Progress.NotStarted)
 		{
@@ -167,10 +167,10 @@ internal partial class Module1
 	[SecurityCritical]
 	internal static unsafe void _exit_callback()
 	{
-		if (mx != 0)
+		if (__exit_list_size_m != 0)
 		{
-			mx = 0;
-			RunExitList((void**)DecodePointer(mw), (void**)DecodePointer(na));
+			__exit_list_size_m = 0;
+			RunExitList((void**)DecodePointer(__onexitbegin_m), (void**)DecodePointer(__onexitend_m));
 		}
 	}
 
@@ -196,27 +196,27 @@ internal partial class Module1
 	}
 
 	[SecurityCritical]
-	internal static unsafe void ss(object value)
+	internal static unsafe void AllocateGlobalsHandle(object value)
 	{
 		globalsHandle = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
 	}
 
 	[SecurityCritical]
-	internal static object st()
+	internal static object GetGlobals()
 	{
 		ValueType handle = GetGlobalsHandle();
 		return (handle == null) ? null : ((GCHandle)handle).Target;
 	}
 
 	[SecurityCritical]
-	internal static unsafe void su()
+	internal static unsafe void FreeGlobalsHandle()
 	{
 		GCHandle handle = (GCHandle)GetGlobalsHandle();
 		globalsHandle = null;
 		handle.Free();
 	}
 
-	internal static void no()
+	internal static void ThrowBadArrayNewLength()
 	{
 		throw new OutOfMemoryException("bad array new length");
 	}

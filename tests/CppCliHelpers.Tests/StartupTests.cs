@@ -33,9 +33,9 @@ public unsafe class StartupTests
 
 	private static int RegisterForProcess(delegate*<void> func)
 	{
-		fixed (uint* size = &Module1.mx)
-		fixed (void*** end = &Module1.na)
-		fixed (void*** begin = &Module1.mw)
+		fixed (uint* size = &Module1.__exit_list_size_m)
+		fixed (void*** end = &Module1.__onexitend_m)
+		fixed (void*** begin = &Module1.__onexitbegin_m)
 		{
 			return Module1._atexit_helper(func, size, end, begin);
 		}
@@ -61,7 +61,7 @@ public unsafe class StartupTests
 	public void FirstUseStartsTheModule()
 	{
 		Assert.Equal(1, Module1.initializedFlag);
-		Assert.True(Module1.mf && Module1.mm && Module1.mj);
+		Assert.True(Module1.perProcessInitialized && Module1.nativeInitialized && Module1.ownsNativeStartup);
 		Assert.Equal(Module1.__scrt_native_startup_state.__scrt_initialized, Module1.__scrt_current_native_startup_state);
 		Assert.Equal(new[] { Progress.Finished, Progress.Finished, Progress.Finished, Progress.Finished }, new[] { Module1.vtablesProgress, Module1.nativeProgress, Module1.perProcessProgress, Module1.perAppDomainProgress });
 		Assert.True(Module1.HasGlobals());
@@ -108,8 +108,8 @@ public unsafe class StartupTests
 		Module1.DomainUnload(null, EventArgs.Empty);
 
 		Assert.Equal(new[] { "second", "first", "process" }, calls);
-		Assert.Equal(0, Module1.mg);
-		Assert.False(Module1.mf || Module1.mm || Module1.mj);
+		Assert.Equal(0, Module1.domainCount);
+		Assert.False(Module1.perProcessInitialized || Module1.nativeInitialized || Module1.ownsNativeStartup);
 		Assert.Equal(Module1.__scrt_native_startup_state.__scrt_uninitialized, Module1.__scrt_current_native_startup_state);
 		Assert.False(Module1.HasGlobals());
 		Assert.True(Module1.CheckNativeStartupState());
@@ -117,7 +117,7 @@ public unsafe class StartupTests
 		Restart();
 
 		Assert.False(Module1.CheckNativeStartupState());
-		Assert.Equal(1, Module1.mg);
+		Assert.Equal(1, Module1.domainCount);
 		Assert.Equal(new[] { "second", "first", "process" }, calls);
 	}
 
@@ -151,9 +151,9 @@ public unsafe class StartupTests
 		Assert.True(Module1.AcquireGlobals());
 		Assert.Equal(count + 1, Module1.globalsRefCount);
 		Assert.True(Module1.TryEnterGlobalsLock());
-		Assert.True(Monitor.IsEntered(Module1.st()));
+		Assert.True(Monitor.IsEntered(Module1.GetGlobals()));
 		Assert.True(Module1.TryExitGlobalsLock());
-		Assert.False(Monitor.IsEntered(Module1.st()));
+		Assert.False(Monitor.IsEntered(Module1.GetGlobals()));
 
 		for (int i = 0; i <= count; i++)
 		{
