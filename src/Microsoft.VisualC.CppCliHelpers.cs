@@ -565,12 +565,12 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void* @new(uint __unnamed000, void* _Where, OpenJpeg.__clr_placement_new_t __unnamed002)
 	{
-		return (byte*)_Where;
+		return _Where;
 	}
 
 	internal static unsafe void* @new(uint _Size, void* _Where)
 	{
-		return (byte*)_Where;
+		return _Where;
 	}
 
 	internal static unsafe void DestroyExceptionPtr(std.exception_ptr* b)
@@ -975,13 +975,13 @@ internal partial class Module1
 
 	internal static unsafe std.allocator* CopyAllocator(std.allocator* b, std.allocator* _Al)
 	{
-		return (std.allocator*)b;
+		return b;
 	}
 
 	[SpecialName]
 	internal static unsafe std.allocator* AssignAllocator(std.allocator* b, std.allocator* A_0)
 	{
-		return (std.allocator*)b;
+		return b;
 	}
 
 	/// <summary>
@@ -1065,7 +1065,7 @@ internal partial class Module1
 
 	internal static unsafe std.allocator* ForwardAllocator(std.allocator* _Arg)
 	{
-		return (std.allocator*)_Arg;
+		return _Arg;
 	}
 
 	internal static unsafe void DestroyPointer(sbyte** _Obj)
@@ -1079,22 +1079,22 @@ internal partial class Module1
 
 	internal static unsafe sbyte* Unfancy(sbyte* _Ptr)
 	{
-		return (sbyte*)_Ptr;
+		return _Ptr;
 	}
 
 	internal static unsafe std._String_val* ForwardStringValue(std._String_val* _Val)
 	{
-		return (std._String_val*)_Val;
+		return _Val;
 	}
 
 	internal static unsafe std._String_val* AddressOfStringValue(std._String_val* _Val)
 	{
-		return (std._String_val*)_Val;
+		return _Val;
 	}
 
 	internal static unsafe uint StringMaxSize(std.basic_string* b)
 	{
-		return 2147483647u;
+		return int.MaxValue;
 	}
 
 	/// <summary>
@@ -1120,12 +1120,12 @@ internal partial class Module1
 
 	internal static unsafe uint AllocatorMaxSize(std.allocator* A_0)
 	{
-		return 4294967295u;
+		return uint.MaxValue;
 	}
 
 	internal static unsafe std.allocator* MoveAllocator(std.allocator* _Arg)
 	{
-		return (std.allocator*)_Arg;
+		return _Arg;
 	}
 
 	internal static unsafe void ConstructPointerCopy(sbyte** _Obj, sbyte** b)
@@ -1135,17 +1135,17 @@ internal partial class Module1
 
 	internal static unsafe sbyte** ForwardPointer(sbyte** _Val)
 	{
-		return (sbyte**)_Val;
+		return _Val;
 	}
 
 	internal static unsafe void* VoidifyIterator(sbyte** _It)
 	{
-		return (sbyte**)_It;
+		return _It;
 	}
 
 	internal static unsafe sbyte** MovePointer(sbyte** _Arg)
 	{
-		return (sbyte**)_Arg;
+		return _Arg;
 	}
 
 	/// <summary>
@@ -1173,7 +1173,7 @@ internal partial class Module1
 
 	internal static unsafe sbyte** ForwardPointerArg(sbyte** _Arg)
 	{
-		return (sbyte**)_Arg;
+		return _Arg;
 	}
 
 	/// <summary>
@@ -1194,7 +1194,7 @@ internal partial class Module1
 		{
 			// Example: a raw block at 0x1008 gives (0x1008 + 39) & ~31 = 0x1020, and 0x1008 is
 			// written at 0x1018. The result is always at least a pointer past the raw start.
-			void* ptr = (byte*)(((nuint)num2 + (nuint)sizeof(void*) + 31) & ~(nuint)31);
+			void* ptr = (void*)(((nuint)num2 + (nuint)sizeof(void*) + 31) & ~(nuint)31);
 			*(void**)((byte*)ptr - sizeof(void*)) = num2;
 			return ptr;
 		}
@@ -1206,7 +1206,7 @@ internal partial class Module1
 
 	internal static unsafe void* @new(uint __unnamed000, void* _Where, JpegLs.__clr_placement_new_t __unnamed002)
 	{
-		return (byte*)_Where;
+		return _Where;
 	}
 
 	internal static unsafe charls.ApiResult JpegLSEncode(void* destination, uint destinationLength, nuint* bytesWritten, void* source, uint sourceLength, JlsParameters* obj, sbyte* errorMessage)
@@ -1221,7 +1221,7 @@ internal partial class Module1
 
 	internal static unsafe void* @new(uint __unnamed000, void* _Where, Ijg12.__clr_placement_new_t __unnamed002)
 	{
-		return (byte*)_Where;
+		return _Where;
 	}
 
 	internal static unsafe jpeg_error_mgr* jpeg_std_error_12(jpeg_error_mgr* err)
@@ -1319,7 +1319,7 @@ internal partial class Module1
 
 	internal static unsafe void* @new(uint __unnamed000, void* _Where, Ijg16.__clr_placement_new_t __unnamed002)
 	{
-		return (byte*)_Where;
+		return _Where;
 	}
 
 	internal static unsafe jpeg_error_mgr* jpeg_std_error_16(jpeg_error_mgr* err)
@@ -1417,7 +1417,7 @@ internal partial class Module1
 
 	internal static unsafe void* @new(uint __unnamed000, void* _Where, Ijg8.__clr_placement_new_t __unnamed002)
 	{
-		return (byte*)_Where;
+		return _Where;
 	}
 
 	internal static unsafe jpeg_error_mgr* jpeg_std_error_8(jpeg_error_mgr* err)
@@ -1605,9 +1605,9 @@ internal partial class Module1
 		}
 		else
 		{
-			result = (byte)0;
+			result = 0;
 		}
-		return (byte)result != 0;
+		return result != 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -1866,7 +1866,7 @@ internal partial class Module1
 		{
 			result = 1;
 		}
-		return (byte)result != 0;
+		return result != 0;
 	}
 
 	[DebuggerStepThrough]
