@@ -1182,20 +1182,20 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void* AllocateAligned(uint _Bytes)
 	{
-		uint num = _Bytes + (uint)sizeof(void*) + 31u;
+		uint total = _Bytes + (uint)sizeof(void*) + 31u;
 		// The sum wraps only when _Bytes is within a pointer plus 31 of uint.MaxValue, and that
 		// case is handled before any allocation.
-		if (num <= _Bytes)
+		if (total <= _Bytes)
 		{
 			ThrowBadArrayNewLength();
 		}
-		void* num2 = @new(num);
-		if (num2 != null)
+		void* raw = @new(total);
+		if (raw != null)
 		{
 			// Example: a raw block at 0x1008 gives (0x1008 + 39) & ~31 = 0x1020, and 0x1008 is
 			// written at 0x1018. The result is always at least a pointer past the raw start.
-			void* ptr = (void*)(((nuint)num2 + (nuint)sizeof(void*) + 31) & ~(nuint)31);
-			*(void**)((byte*)ptr - sizeof(void*)) = num2;
+			void* ptr = (void*)(((nuint)raw + (nuint)sizeof(void*) + 31) & ~(nuint)31);
+			*(void**)((byte*)ptr - sizeof(void*)) = raw;
 			return ptr;
 		}
 		// A failed allocation does not come back from this call, so the null after it is never
@@ -1242,9 +1242,9 @@ internal partial class Module1
 		jpeg12_set_defaults(cinfo);
 	}
 
-	internal static unsafe void jpeg_set_quality_12(jpeg_compress_struct* cinfo, int quality, int b)
+	internal static unsafe void jpeg_set_quality_12(jpeg_compress_struct* cinfo, int quality, int force_baseline)
 	{
-		jpeg12_set_quality(cinfo, quality, b);
+		jpeg12_set_quality(cinfo, quality, force_baseline);
 	}
 
 	internal static unsafe void jpeg_simple_progression_12(jpeg_compress_struct* cinfo)
@@ -1262,9 +1262,9 @@ internal partial class Module1
 		jpeg12_set_colorspace(cinfo, in_color_space);
 	}
 
-	internal static unsafe void jpeg_start_compress_12(jpeg_compress_struct* cinfo, int b)
+	internal static unsafe void jpeg_start_compress_12(jpeg_compress_struct* cinfo, int write_all_tables)
 	{
-		jpeg12_start_compress(cinfo, b);
+		jpeg12_start_compress(cinfo, write_all_tables);
 	}
 
 	internal static unsafe uint jpeg_write_scanlines_12(jpeg_compress_struct* cinfo, short** scanlines, uint num_lines)
@@ -1337,10 +1337,10 @@ internal partial class Module1
 		jpeg16_set_defaults(cinfo);
 	}
 
-	internal static unsafe void jpeg_set_quality_16(jpeg_compress_struct* cinfo, int quality, [MarshalAs(UnmanagedType.U1)] bool b)
+	internal static unsafe void jpeg_set_quality_16(jpeg_compress_struct* cinfo, int quality, [MarshalAs(UnmanagedType.U1)] bool force_baseline)
 	{
 		// The bool is narrowed to the 0 or 1 int that the library takes.
-		jpeg16_set_quality(cinfo, quality, b ? 1 : 0);
+		jpeg16_set_quality(cinfo, quality, force_baseline ? 1 : 0);
 	}
 
 	internal static unsafe void jpeg_simple_progression_16(jpeg_compress_struct* cinfo)
@@ -1358,9 +1358,9 @@ internal partial class Module1
 		jpeg16_set_colorspace(cinfo, in_color_space);
 	}
 
-	internal static unsafe void jpeg_start_compress_16(jpeg_compress_struct* cinfo, [MarshalAs(UnmanagedType.U1)] bool b)
+	internal static unsafe void jpeg_start_compress_16(jpeg_compress_struct* cinfo, [MarshalAs(UnmanagedType.U1)] bool write_all_tables)
 	{
-		jpeg16_start_compress(cinfo, b ? 1 : 0);
+		jpeg16_start_compress(cinfo, write_all_tables ? 1 : 0);
 	}
 
 	internal static unsafe void jpeg_write_scanlines_16(jpeg_compress_struct* cinfo, ushort** scanlines, uint num_lines)
@@ -1693,7 +1693,7 @@ internal partial class Module1
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	[PrePrepareMethod]
 	[SecurityCritical]
-	internal static void DomainUnload(object A_0, EventArgs A_1)
+	internal static void DomainUnload(object sender, EventArgs e)
 	{
 		// initializedFlag limits teardown to a module that finished loading. The Exchange lets
 		// only the first caller through, even if unload is reported twice or on two threads.
@@ -1701,9 +1701,9 @@ internal partial class Module1
 		{
 			// The counter is decremented before the exit callbacks run. The process-wide step
 			// after them runs only for the last domain to leave.
-			bool num = Interlocked.Decrement(ref domainCount) == 0;
+			bool isLastDomain = Interlocked.Decrement(ref domainCount) == 0;
 			RunAppDomainExitCallbacks();
-			if (num)
+			if (isLastDomain)
 			{
 				RunProcessTeardown();
 			}
@@ -1717,9 +1717,9 @@ internal partial class Module1
 	{
 		try
 		{
-			bool flag = Interlocked.Decrement(ref domainCount) == 0;
+			bool isLastDomain = Interlocked.Decrement(ref domainCount) == 0;
 			RunAppDomainExitCallbacks();
-			if (flag)
+			if (isLastDomain)
 			{
 				RunProcessTeardown();
 			}
