@@ -134,7 +134,7 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Runs DefaultDomainCallback, from the default domain, where RunStartupSteps calls it.
+	/// Runs DefaultDomainCallback. InitializeDefaultAppDomain calls it, in the default domain only.
 	/// </summary>
 	[SecuritySafeCritical]
 	internal static unsafe void RunDefaultDomainCallback()
